@@ -140,7 +140,7 @@ namespace UnityEngine
             components.Add(component);
             if (component is MonoBehaviour behaviour)
             {
-                behaviour.Reset();
+                behaviour.Attach();
                 behaviour.Call("Awake");
             }
             return component;
@@ -217,7 +217,7 @@ namespace UnityEngine
         List<Routine> routines;
         bool started;
 
-        internal void Reset()
+        internal void Attach()
         {
             routines = new List<Routine>();
             started = false;
