@@ -486,8 +486,13 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+
+        /// <summary>
+        /// Nothing is drawn, so playing only leaves the clip chosen.
+        /// </summary>
+        public void Play()
+        {
+        }
     }
 
     public class AudioSource : Behaviour
@@ -534,7 +539,6 @@ namespace UnityEngine
         internal string sceneName;
         public bool allowSceneActivation = true;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 }
 
@@ -587,7 +591,7 @@ namespace UnityEngine.SceneManagement
             loading.progress = Math.Min(loading.progress + 0.1f, 0.9f);
             if (loading.allowSceneActivation && loading.progress >= 0.9f)
             {
-                (loading.progress, loading.isDone) = (1, true);
+                loading.progress = 1;
                 LoadScene(loading.sceneName);
             }
         }
