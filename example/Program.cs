@@ -60,7 +60,7 @@ public static class Program
         return string.Join(", ", menu.Levels.Select((b, i) => $"level {i + 1} " + (b.interactable ? "open" : "locked")));
     }
 
-    static void Open(string scene)
+    public static void Open(string scene)
     {
         SceneManager.LoadScene(scene);
         Run(1);

@@ -17,8 +17,7 @@ public class GameTests
 {
     public GameTests()
     {
-        SceneManager.LoadScene("Test");
-        Run(1);
+        Open("Test");
         CF2Input.heldKeys.Clear();
         CF2Input.axes.Clear();
         Debug.isDebugBuild = false;
@@ -128,8 +127,7 @@ public class GameTests
         Run(1);
         Assert.Equal(new[] { false, true, false }, levels.Levels.Select(l => l.activeSelf));
 
-        SceneManager.LoadScene("Test");
-        Run(1);
+        Open("Test");
         levels = LayOutGamePlay();
         levels.Levels[2].SetActive(false);
         (levels.isTesting, levels.TestLevel) = (true, 3);
