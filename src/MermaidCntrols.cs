@@ -66,7 +66,8 @@ public class MermaidCntrols : MonoBehaviour
     }
     /// <summary>
     /// Radius grows 0.4 every 0.1 s, so it reaches 10 after 25 steps (2.5 s) of the copy's 3 s
-    /// life, then drops to 0 and grows again. Each step starts the next as a new coroutine.
+    /// life, then drops to 0 and grows again. Each step starts the next as a new coroutine, until
+    /// the copy is destroyed.
     /// </summary>
     IEnumerator ColliderBarakaro(CapsuleCollider cd, float f)
     {
@@ -82,7 +83,10 @@ public class MermaidCntrols : MonoBehaviour
             cd.radius = f;
         }
         yield return new WaitForSeconds(0.1f);
-        StartCoroutine(ColliderBarakaro(cd, f));
+        if (cd != null)
+        {
+            StartCoroutine(ColliderBarakaro(cd, f));
+        }
     }
     public void Attack2()
     {

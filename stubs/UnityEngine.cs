@@ -464,7 +464,14 @@ namespace UnityEngine
 
     public class CapsuleCollider : Collider
     {
-        public float radius = 0.5f;
+        float size = 0.5f;
+
+        // Writing to a destroyed collider throws, as in the engine.
+        public float radius
+        {
+            get => size;
+            set => size = destroyed ? throw new NullReferenceException() : value;
+        }
     }
 
     public class Animator : Behaviour
