@@ -148,14 +148,14 @@ public class MermaidCntrols : MonoBehaviour
         // attacks.
         if (CF2Input.GetKey(KeyCode.W))
         {
-            rb.MovePosition(transform.position + transform.forward * Time.deltaTime * 3);
+            rb.position += transform.forward * Time.deltaTime * 3;
 
             anim.clip = swimForward;
             anim.Play();
         }
         else if (CF2Input.GetKey(KeyCode.S))
         {
-            rb.MovePosition(transform.position - transform.forward * Time.deltaTime * 3);
+            rb.position -= transform.forward * Time.deltaTime * 3;
             anim.clip = swimBackWard;
             anim.Play();
         }
@@ -180,20 +180,20 @@ public class MermaidCntrols : MonoBehaviour
         if (CF2Input.GetKey(KeyCode.D) || CF2Input.GetAxis("Mouse X") > 0)
         {
             Quaternion deltaRotation = Quaternion.Euler(m_EulerAngleVelocity * Time.deltaTime);
-            rb.MoveRotation(rb.rotation * deltaRotation);
+            rb.rotation *= deltaRotation;
         }
         if (CF2Input.GetKey(KeyCode.A) || CF2Input.GetAxis("Mouse X") < 0)
         {
             Quaternion deltaRotation = Quaternion.Euler(-m_EulerAngleVelocity * Time.deltaTime);
-            rb.MoveRotation(rb.rotation * deltaRotation);
+            rb.rotation *= deltaRotation;
         }
         if (CF2Input.GetKey(KeyCode.LeftShift))
         {
-           rb.MovePosition(transform.position +transform.up*Time.deltaTime*3);
+           rb.position +=transform.up*Time.deltaTime*3;
         }
         if (CF2Input.GetKey(KeyCode.Space))
         {
-            rb.MovePosition(transform.position -transform.up*Time.deltaTime*3);
+            rb.position -=transform.up*Time.deltaTime*3;
         }
     }
 }

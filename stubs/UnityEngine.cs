@@ -454,8 +454,11 @@ namespace UnityEngine
             set => transform.rotation = value;
         }
 
-        public void MovePosition(Vector3 position) => transform.position = position;
-        public void MoveRotation(Quaternion rotation) => transform.rotation = rotation;
+        public Vector3 position
+        {
+            get => transform.position;
+            set => transform.position = value;
+        }
     }
 
     public class Collider : Component
