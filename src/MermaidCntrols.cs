@@ -47,7 +47,7 @@ public class MermaidCntrols : MonoBehaviour
             GameObject atc = Instantiate(attack1, attack1.transform.position, attack1.transform.rotation, transform);
             // The copy takes the template's active state, so it is switched on explicitly.
             atc.SetActive(true);
-            StartCoroutine(ColliderBarakaro(atc.GetComponent<CapsuleCollider>(), 0));
+            StartCoroutine(GrowColliderRadius(atc.GetComponent<CapsuleCollider>(), 0));
 
             Destroy(atc, 3);
             attack1Allow = false;
@@ -69,23 +69,23 @@ public class MermaidCntrols : MonoBehaviour
     /// life, then drops to 0 and grows again. Each step starts the next as a new coroutine, until
     /// the copy is destroyed.
     /// </summary>
-    IEnumerator ColliderBarakaro(CapsuleCollider cd, float f)
+    IEnumerator GrowColliderRadius(CapsuleCollider cd, float radius)
     {
-        if (f >= 10)
+        if (radius >= 10)
         {
-            f = 0;
-            cd.radius = f;
+            radius = 0;
+            cd.radius = radius;
             yield return null;
         }
-        f += .4f;
+        radius += .4f;
         if (cd != null)
         {
-            cd.radius = f;
+            cd.radius = radius;
         }
         yield return new WaitForSeconds(0.1f);
         if (cd != null)
         {
-            StartCoroutine(ColliderBarakaro(cd, f));
+            StartCoroutine(GrowColliderRadius(cd, radius));
         }
     }
     public void Attack2()
