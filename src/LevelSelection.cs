@@ -17,17 +17,17 @@ public class LevelSelection : MonoBehaviour {
             // Uses <=, so an UnlockLevel of 2 opens indices 0, 1 and 2, which is three buttons.
             if (i <= Preferences.Instance.UnlockLevel)
             {
-                Button helo = Levels[i];
+                Button button = Levels[i];
                 // Each button needs a child named "_lock", otherwise Find returns null and this
                 // throws.
-                helo.transform.Find("_lock").gameObject.SetActive(false);
-                helo.interactable = true;
+                button.transform.Find("_lock").gameObject.SetActive(false);
+                button.interactable = true;
             }
             else
             {
-                Button helo = Levels[i];
-                helo.transform.Find("_lock").gameObject.SetActive(true);
-                helo.interactable = false;
+                Button button = Levels[i];
+                button.transform.Find("_lock").gameObject.SetActive(true);
+                button.interactable = false;
             }
         }
     }
