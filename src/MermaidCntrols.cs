@@ -115,7 +115,7 @@ public class MermaidCntrols : MonoBehaviour
             StartCoroutine(LateEnd());
 
         }
-        healthImage.DOFillAmount(health / 1, 1).SetEase(Ease.Linear);
+        healthImage.DOFillAmount(health, 1).SetEase(Ease.Linear);
     }
     IEnumerator LateEnd()
     {
