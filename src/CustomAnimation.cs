@@ -175,7 +175,6 @@ public class CustomAnimation : MonoBehaviour
     /// </summary>
     void Play(float value, float timeDuration)
     {
-        Tween temp;
         switch (animType)
         {
             case AnimationType.None:
@@ -184,7 +183,7 @@ public class CustomAnimation : MonoBehaviour
             case AnimationType.LocalMoveX:
                 // The onCompleteAction event fires at the end of every leg, so with looping it
                 // runs on each forward and each reverse pass.
-                temp = transform.DOLocalMoveX(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
+                transform.DOLocalMoveX(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -193,7 +192,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.LocalMoveY:
-                temp = transform.DOLocalMoveY(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
+                transform.DOLocalMoveY(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -202,7 +201,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.LocalMoveZ:
-                temp = transform.DOLocalMoveZ(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
+                transform.DOLocalMoveZ(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -211,7 +210,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.MoveX:
-                temp = transform.DOMoveX(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
+                transform.DOMoveX(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -220,7 +219,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.MoveY:
-                temp = transform.DOMoveY(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
+                transform.DOMoveY(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -229,7 +228,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.MoveZ:
-                temp = transform.DOMoveZ(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
+                transform.DOMoveZ(value, timeDuration, false).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -241,7 +240,7 @@ public class CustomAnimation : MonoBehaviour
                 // Only the chosen axis takes value; the other two keep the angles read right now.
                 // RotateMode.Fast takes the shortest path, so a target of 270 from 0 turns -90
                 // instead of +270.
-                temp = transform.DOLocalRotate(new Vector3(value, transform.localEulerAngles.y, transform.localEulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
+                transform.DOLocalRotate(new Vector3(value, transform.localEulerAngles.y, transform.localEulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -250,7 +249,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.LocalRotateY:
-                temp = transform.DOLocalRotate(new Vector3(transform.localEulerAngles.x, value, transform.localEulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
+                transform.DOLocalRotate(new Vector3(transform.localEulerAngles.x, value, transform.localEulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -259,7 +258,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.LocalRotateZ:
-                temp = transform.DOLocalRotate(new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, value), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
+                transform.DOLocalRotate(new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, value), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -268,7 +267,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.RotateX:
-                temp = transform.DORotate(new Vector3(value, transform.eulerAngles.y, transform.eulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
+                transform.DORotate(new Vector3(value, transform.eulerAngles.y, transform.eulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -278,7 +277,7 @@ public class CustomAnimation : MonoBehaviour
                 break;
             case AnimationType.RotateY:
 
-                temp = transform.DORotate(new Vector3(transform.eulerAngles.x, value, transform.eulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
+                transform.DORotate(new Vector3(transform.eulerAngles.x, value, transform.eulerAngles.z), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -287,7 +286,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.RotateZ:
-                temp = transform.DORotate(new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, value), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
+                transform.DORotate(new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, value), timeDuration, RotateMode.Fast).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -296,7 +295,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.ScaleX:
-                temp = transform.DOScaleX(value, timeDuration).SetEase(easeType).OnComplete(() =>
+                transform.DOScaleX(value, timeDuration).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -305,7 +304,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.ScaleY:
-                temp = transform.DOScaleY(value, timeDuration).SetEase(easeType).OnComplete(() =>
+                transform.DOScaleY(value, timeDuration).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
@@ -314,7 +313,7 @@ public class CustomAnimation : MonoBehaviour
                 });
                 break;
             case AnimationType.ScaleZ:
-                temp = transform.DOScaleZ(value, timeDuration).SetEase(easeType).OnComplete(() =>
+                transform.DOScaleZ(value, timeDuration).SetEase(easeType).OnComplete(() =>
                 {
                     if (onCompleteAction != null)
                         onCompleteAction.Invoke();
